@@ -1,0 +1,54 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace LAEngine
+{
+  public sealed partial class LevelGrid: System.Collections.IEnumerable, System.Collections.Generic.IEnumerable<levelGridRecord>
+  {
+    private void oe()
+    {
+    }
+    public LevelGrid()
+    {
+      this.NullBasedArray = new levelGridRecord[27];
+      for (Int32 i = 0; i < 27; i++)
+      {
+        this.NullBasedArray[i].oc();
+      }
+    }
+    public LevelGrid Clone()
+    {
+      LevelGrid result = new LevelGrid();
+      Array.Copy(this.NullBasedArray, result.NullBasedArray, 27);
+      return result;
+    }
+    internal unsafe levelGridRecord* get_val(Int32 param)
+    {
+      fixed (levelGridRecord* p = &this.NullBasedArray[param-0])
+        return p;
+    }
+    internal void set_val(Int32 left, levelGridRecord right)
+    {
+      this.NullBasedArray[left-0] = right;
+    }
+    System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => (((System.Collections.IEnumerable)(this.NullBasedArray)).GetEnumerator());
+    public System.Collections.Generic.IEnumerator<levelGridRecord> GetEnumerator() => ((( (System.Collections.Generic.IEnumerable<levelGridRecord>)(this.NullBasedArray))).GetEnumerator());
+    public static Boolean operator ==(LevelGrid a, LevelGrid b)
+    {
+      for (Int32 i = 0; i < 27; i++)
+      {
+        if (a.NullBasedArray[i] != b.NullBasedArray[i]) return false;
+      }
+      return true;
+    }
+    public static Boolean operator !=(LevelGrid a, LevelGrid b)
+    {
+      for (Int32 i = 0; i < 27; i++)
+      {
+        if (a.NullBasedArray[i] != b.NullBasedArray[i]) return true;
+      }
+      return false;
+    }
+  }
+}
