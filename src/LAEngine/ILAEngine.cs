@@ -1,9 +1,14 @@
+global using @delegate = System.Action;
 using System;
 
 using WPFObjects;
 
 namespace LAEngine
 {
+  public delegate void ClickHandler();
+  public delegate void ActionCallback();
+  public delegate void ButtonDisposer();
+  public delegate void OnBattleEndDelegate();
   public interface IBattleEntity
   {
     void Destroy();

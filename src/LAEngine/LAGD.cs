@@ -7,6 +7,8 @@ namespace LAEngine
     {
         public const int LowerIndex = 0;
         public const int UpperIndex = 15;
+        public LevelGrid[] NullBasedArray;
+        public int Length => NullBasedArray.Length;
 
         public levelGridArr()
         {
@@ -53,6 +55,12 @@ namespace LAEngine
             }
             return false;
         }
+    }
+
+    public static class LAConst
+    {
+        // Сдвиг столбцов сетки: LoadLevel и EndBattle берут x без сдвига
+        public const int offCol = 0;
     }
 
     // Константные объекты, доступные к изменению в других классах

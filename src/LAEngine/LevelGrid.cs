@@ -6,6 +6,9 @@ namespace LAEngine
 {
   public sealed partial class LevelGrid: System.Collections.IEnumerable, System.Collections.Generic.IEnumerable<levelGridRecord>
   {
+    public levelGridRecord[] NullBasedArray;
+    public Int32 Length => this.NullBasedArray.Length;
+    public levelGridRecord this[Int32 index] => this.NullBasedArray[index];
     private void oe()
     {
     }
@@ -14,7 +17,7 @@ namespace LAEngine
       this.NullBasedArray = new levelGridRecord[27];
       for (Int32 i = 0; i < 27; i++)
       {
-        this.NullBasedArray[i].oc();
+        this.NullBasedArray[i].InitRecord();
       }
     }
     public LevelGrid Clone()

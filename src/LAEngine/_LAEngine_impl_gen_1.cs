@@ -14,11 +14,11 @@ namespace LAEngine
   {
     public static void DelayAction(int delay, @delegate p)
     {
-      DelayedCallback value = new DelayedCallback(p);
-      DelayState var = new DelayState();
-      var.nk = value;
-      var.t = new Timers.Timer(delay, new Timers.ElapsedHandler(var.nm));
-      var.t.Start();
+      ProcedureHolder value = new ProcedureHolder(p);
+      TimedProcedure var = new TimedProcedure();
+      var.Holder = value;
+      var.Ticker = new Timers.Timer(delay, new Timers.ElapsedHandler(var.RunAndStop));
+      var.Ticker.Start();
     }
     public static Boolean PtInside(double x, double y, WPFObjects.ObjectWPF obj)
     {
@@ -43,8 +43,8 @@ namespace LAEngine
     }
     public static void CloseLevel()
     {
-      LevelGrid grid = default;
-      if ((object)grid == null) grid = new LevelGrid();
+      levelGridArr grid = default;
+      if ((object)grid == null) grid = new levelGridArr();
       if (LAGD.LevelPic == null) return;
       LAGD.LevelPic.Destroy();
       LAGD.LevelPic = null;
