@@ -44,6 +44,9 @@ namespace LAEngine
 		public LAButton b_prev;
 		public LAButton b_back;
 		public LAButton b_next;
+		public PictureWPF r_body;
+		public string[] pages;
+		public int page;
 		public RulesMenuButtons(LAButton _b_prev, LAButton _b_back, LAButton _b_next)
 		{
 			b_prev = _b_prev;
@@ -51,9 +54,27 @@ namespace LAEngine
 			b_next = _b_next;
 		}
 		
+		public void ShowPage()
+		{
+			r_body.Text = pages[page];
+		}
+		
+		public void NextPage()
+		{
+			if (page < pages.Length - 1) page++;
+			ShowPage();
+		}
+		
+		public void PrevPage()
+		{
+			if (page > 0) page--;
+			ShowPage();
+		}
+		
 		public void ReturnToMainMenu()
 		{
 			LAEngine.DrawMainMenu();
+			r_body.Destroy();
 			b_prev.Destroy();
 			b_back.Destroy();
 			b_next.Destroy();

@@ -194,10 +194,23 @@ namespace LAEngine
       buttons.b_back.Text = "В МЕНЮ";
       buttons.b_next = new LAButton(731, 598, "rect_menu_rules_wide.png", "rect_menu_rules_wide_click.png");
       buttons.b_next.Text = "СЛЕДУЮЩИЙ";
+      buttons.r_body = new WPFObjects.PictureWPF(309, 180, "img\\ui\\rect_rules.png");
+      buttons.r_body = ApplyFontSettings(buttons.r_body) as WPFObjects.PictureWPF;
+      buttons.r_body.FontSize = 24;
+      buttons.pages = new String[] {
+        "Ходите клавишами W A S D или стрелками. Клавиша E читает табличку перед вами или ведёт на выход с уровня. ПРОБЕЛ - продолжить.",
+        "Броня снимает 10 урона с каждого удара, но хотя бы 1 урон проходит всегда. Зелье восстанавливает 10 HP, но не больше 20.",
+        "В бою щёлкните по врагу, затем нажмите АТАКА или ПОБЕГ, чтобы сбежать. Ходы приходят по ловкости. Пока на уровне остались враги, выход закрыт.",
+        "Проигранный бой возвращает в меню, а ПРОДОЛЖИТЬ начинает уровень заново."
+      };
+      buttons.ShowPage();
+      buttons.b_prev.OnClick += new ClickHandler(buttons.PrevPage);
+      buttons.b_next.OnClick += new ClickHandler(buttons.NextPage);
       buttons.b_back.OnClick += new ClickHandler(buttons.ReturnToMainMenu);
     }
     public static void OpenAbout( )
     {
+      LAGD.TransPic.Show("Little Adventure\nнебольшая ролевая игра: уровни, таблички, броня, зелья и пошаговые бои со скелетами, деревьями и големом", 3000);
     }
     public static void ExitGame( )
     {
