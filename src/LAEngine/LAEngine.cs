@@ -421,7 +421,11 @@ namespace LAEngine
         public bool Visible
         {
             get => isVisible;
-            set => isVisible = value;
+            set
+            {
+                isVisible = value;
+                if (sprite != null) sprite.Visible = value;
+            }
         }
         
         public int Width

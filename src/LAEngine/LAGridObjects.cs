@@ -212,7 +212,7 @@ namespace LAEngine
            
             CombatTimer.Stop();
 
-            ProcessTimer.Stop();           
+            ProcessTimer?.Stop();           
 
             Stoptimer = false;
             PlayerStep = false;
@@ -498,6 +498,7 @@ namespace LAEngine
 
     public override void Destroy()
     {
+        WPFObjects.WPFObjects.OnMouseDown -= OnClick;
         if (Sprite != null)
             Sprite.Destroy();
         Sprite = null;

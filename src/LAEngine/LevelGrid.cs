@@ -26,10 +26,9 @@ namespace LAEngine
       Array.Copy(this.NullBasedArray, result.NullBasedArray, 27);
       return result;
     }
-    internal unsafe levelGridRecord* get_val(Int32 param)
+    internal ref levelGridRecord get_val(Int32 param)
     {
-      fixed (levelGridRecord* p = &this.NullBasedArray[param-0])
-        return p;
+      return ref this.NullBasedArray[param-0];
     }
     internal void set_val(Int32 left, levelGridRecord right)
     {
@@ -39,6 +38,8 @@ namespace LAEngine
     public System.Collections.Generic.IEnumerator<levelGridRecord> GetEnumerator() => ((( (System.Collections.Generic.IEnumerable<levelGridRecord>)(this.NullBasedArray))).GetEnumerator());
     public static Boolean operator ==(LevelGrid a, LevelGrid b)
     {
+      if (Object.ReferenceEquals(a, b)) return true;
+      if (Object.ReferenceEquals(a, null) || Object.ReferenceEquals(b, null)) return false;
       for (Int32 i = 0; i < 27; i++)
       {
         if (a.NullBasedArray[i] != b.NullBasedArray[i]) return false;
@@ -47,6 +48,8 @@ namespace LAEngine
     }
     public static Boolean operator !=(LevelGrid a, LevelGrid b)
     {
+      if (Object.ReferenceEquals(a, b)) return false;
+      if (Object.ReferenceEquals(a, null) || Object.ReferenceEquals(b, null)) return true;
       for (Int32 i = 0; i < 27; i++)
       {
         if (a.NullBasedArray[i] != b.NullBasedArray[i]) return true;

@@ -113,7 +113,7 @@ namespace LAEngine
 				py = 1;
 			
 			// if player xy after moving, out of array size
-			if ((GetX+px < 0 || GetX+px > LAGD.Grid[0].Length-LAConst.offCol-1)
+			if ((GetX+px-LAConst.offCol < 0 || GetX+px > LAGD.Grid[0].Length-LAConst.offCol-1)
 			    || (GetY+py < 0 || GetY+py > LAGD.Grid.Length-1))
 				return;
 			
@@ -198,7 +198,7 @@ namespace LAEngine
 			moveTimer = new Timers.Timer(200,()=>{
 			                             	moveTimer.Stop();
 			                             	// Event
-			                             	OnMoveEvent();
+			                             	OnMoveEvent?.Invoke();
 			                             });
 			
 			// Create timer for update sprite
@@ -227,7 +227,7 @@ namespace LAEngine
 			position.Y = t.Item2;
 			point.AnimMoveTo(x * 48,y * 48,0);
 			sprite.PlayAnim("idledown");
-			OnMoveEvent();
+			OnMoveEvent?.Invoke();
 			CheckGridUse();
 		}
 		/// <summary>
@@ -247,7 +247,7 @@ namespace LAEngine
 				return;
 			
 			// if player out of array size
-			if ((GetX+x < 0 || GetX+x > LAGD.Grid[0].Length-LAConst.offCol-1)
+			if ((GetX+x-LAConst.offCol < 0 || GetX+x > LAGD.Grid[0].Length-LAConst.offCol-1)
 			    || (GetY+y < 0 || GetY+y > LAGD.Grid.Length-1)
 			    // or cells next on grid get can't move 
 			    || LAGD.Grid[GetY+y][GetX+x-LAConst.offCol].CantGet)
@@ -307,7 +307,7 @@ namespace LAEngine
 				py = 1;
 			
 			// if player xy after moving, out of array size
-			if ((GetX+px < 0 || GetX+px > LAGD.Grid[0].Length-LAConst.offCol-1)
+			if ((GetX+px-LAConst.offCol < 0 || GetX+px > LAGD.Grid[0].Length-LAConst.offCol-1)
 			    || (GetY+py < 0 || GetY+py > LAGD.Grid.Length-1))
 				return;
 			
