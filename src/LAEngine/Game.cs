@@ -12,7 +12,7 @@ namespace LAEngine
   [LAEngineAttribute]
   public class LAEngine
   {
-    public static void DelayAction(int delay, @delegate p)
+    public static void DelayAction(int delay, Action p)
     {
       ProcedureHolder value = new ProcedureHolder(p);
       TimedProcedure var = new TimedProcedure();

@@ -1,4 +1,3 @@
-global using @delegate = System.Action;
 using System;
 
 using WPFObjects;
@@ -45,8 +44,8 @@ namespace LAEngine
     void MoveOn(Int32 x, Int32 y, String dir);
     void UseGrid();
     void Destroy();
-    @delegate OnMoveEvent { get; set; }
-    @delegate OnEnterBattleEvent { get; set; }
+    Action OnMoveEvent { get; set; }
+    Action OnEnterBattleEvent { get; set; }
     Int32 GetX { get; }
     Int32 GetY { get; }
     Boolean isBlocked { get; set; }
@@ -54,8 +53,8 @@ namespace LAEngine
   }
   public interface ITransitionPic
   {
-    void Show(@delegate p = null, Int32 delay = -1);
-    void Show(String message, Int32 delay = -1, @delegate p = null);
+    void Show(Action p = null, Int32 delay = -1);
+    void Show(String message, Int32 delay = -1, Action p = null);
     void Hide();
     void ToFront();
     Boolean CanHide { get; }

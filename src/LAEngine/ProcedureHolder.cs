@@ -1,18 +1,20 @@
 /*
- * Holds a @delegate in the public Procedure field, which the public constructor sets and the
+ * Holds an Action in the public Procedure field, which the public constructor sets and the
  * parameterless constructor leaves null.
  */
+using System;
+
 namespace LAEngine
 {
     public class ProcedureHolder
     {
-        public @delegate Procedure;
+        public Action Procedure;
         
         public void InitProcedure()
         {
         }
         
-        public ProcedureHolder(@delegate _p)
+        public ProcedureHolder(Action _p)
         {
             InitProcedure();
             Procedure = _p;
