@@ -14,44 +14,38 @@ namespace LAEngine
   {
     public static void DelayAction(int delay, Action p)
     {
-      ProcedureHolder value = new ProcedureHolder(p);
-      TimedProcedure var = new TimedProcedure();
-      var.Holder = value;
-      var.Ticker = new Timers.Timer(delay, new Timers.ElapsedHandler(var.RunAndStop));
-      var.Ticker.Start();
+      TimedProcedure timed = new TimedProcedure();
+      timed.Holder = new ProcedureHolder(p);
+      timed.Ticker = new Timers.Timer(delay, new Timers.ElapsedHandler(timed.RunAndStop));
+      timed.Ticker.Start();
     }
     public static Boolean PtInside(double x, double y, WPFObjects.ObjectWPF obj)
     {
-      Boolean b = default;
-      if (x > obj.LeftTop.X && x < obj.RightTop.X && y > obj.LeftTop.Y && y < obj.RightBottom.Y) b = true;
-      return b;
+      return x > obj.LeftTop.X && x < obj.RightTop.X && y > obj.LeftTop.Y && y < obj.RightBottom.Y;
     }
-    public static void ChangePicture(ref WPFObjects.PictureWPF from, String too)
+    public static void ChangePicture(ref WPFObjects.PictureWPF from, String to)
     {
       WPFObjects.PictureWPF oldPic = from;
-      from = new WPFObjects.PictureWPF(oldPic.LeftTop, too);
+      from = new WPFObjects.PictureWPF(oldPic.LeftTop, to);
       oldPic.Destroy();
     }
     public static WPFObjects.ObjectWPF ApplyFontSettings(WPFObjects.ObjectWPF obj)
     {
-      Tuple<String, System.Windows.Media.Color, Int32, GraphWPF.Alignment> settings = Tuple.Create("GranaPadano", WPFObjects.WPFObjects.ARGB(255, 255, 214, 0), 32, GraphWPF.Alignment.Center);
-      obj.FontName = settings.Item1;
-      obj.FontColor = settings.Item2;
-      obj.FontSize = settings.Item3;
-      obj.TextAlignment = settings.Item4;
+      obj.FontName = "GranaPadano";
+      obj.FontColor = WPFObjects.WPFObjects.ARGB(255, 255, 214, 0);
+      obj.FontSize = 32;
+      obj.TextAlignment = GraphWPF.Alignment.Center;
       return obj;
     }
     public static void CloseLevel()
     {
-      levelGridArr grid = default;
-      if ((object)grid == null) grid = new levelGridArr();
       if (LAGD.LevelPic == null) return;
       LAGD.LevelPic.Destroy();
       LAGD.LevelPic = null;
-      for (Int32 i = 0, _to__N = 15; i <= _to__N; i++)
-        for (Int32 j = 0, _to_j_N = 26; j <= _to_j_N; j++)
+      for (Int32 i = levelGridArr.LowerIndex; i <= levelGridArr.UpperIndex; i++)
+        for (Int32 j = 0; j <= 26; j++)
           if (LAGD.Grid[i].NullBasedArray[j].GridObject != null) LAGD.Grid[i].NullBasedArray[j].GridObject.Destroy();
-      LAGD.Grid = grid.Clone();
+      LAGD.Grid = new levelGridArr();
     }
     public static void ChangeLevel(String lname)
     {
@@ -68,12 +62,7 @@ namespace LAEngine
     }
     public static void DrawMainMenu()
     {
-      LAButton b_continue = default;
-      LAButton b_startNew = default;
-      LAButton b_rules = default;
-      LAButton b_about = default;
-      LAButton b_exit = default;
-      MainMenuButtons buttons = new MainMenuButtons(b_continue, b_startNew, b_rules, b_about, b_exit);
+      MainMenuButtons buttons = new MainMenuButtons(null, null, null, null, null);
       MainMenuHandler handler = new MainMenuHandler();
       handler.Buttons = buttons;
       handler.loader = new LALoader("data/userdata.json");
@@ -96,9 +85,7 @@ namespace LAEngine
     }
     public static void DrawConfirmMenu(String text, ActionCallback confirm, ActionCallback cancel)
     {
-      LAButton b_confirm = default;
-      LAButton b_cancel = default;
-      ConfirmMenuButtons buttons = new ConfirmMenuButtons(b_confirm, b_cancel, confirm, cancel);
+      ConfirmMenuButtons buttons = new ConfirmMenuButtons(null, null, confirm, cancel);
       ConfirmMenu menu = new ConfirmMenu();
       menu.Buttons = buttons;
       menu.r_body = new WPFObjects.PictureWPF(384, 280, "img\\ui\\rect_confirm.png");
@@ -113,24 +100,14 @@ namespace LAEngine
     }
     public static String[] LoadSprite(String sname)
     {
-      String[] __loc0;
-      {
-        __loc0 = new String[1];
-        for (Int32 i = 0; i < 1; i++) __loc0[i] = "";
-      }
-      String[] result = __loc0;
+      String[] result = new String[1];
       result[0] = "img/" + sname + ".png";
       return result;
     }
     public static String[] LoadSprites(String sname, Int32 count)
     {
-      String[] __loc0;
-      {
-        __loc0 = new String[count];
-        for (Int32 i = 0; i < count; i++) __loc0[i] = "";
-      }
-      String[] result = __loc0;
-      for (Int32 i = 0, _to__N = count - 1; i <= _to__N; i++)
+      String[] result = new String[count];
+      for (Int32 i = 0; i < count; i++)
         result[i] = PABCSystem.PABCSystem.tp("img/" + sname, i + 1) + ".png";
       return result;
     }
@@ -139,14 +116,14 @@ namespace LAEngine
       LALoader loader = new LALoader("data/levels/LALevels.ldtk");
       LAGD.TransPic.Show(UnblockPlayer);
       Int32 id = 0;
-      for (Int32 last = Enumerable.Count<Newtonsoft.Json.Linq.JToken>(loader.GetValue<Newtonsoft.Json.Linq.JToken>("$.levels")) - 1; id < last; id++)
+      for (Int32 last = loader.GetValue<Newtonsoft.Json.Linq.JToken>("$.levels").Count() - 1; id < last; id++)
       {
         if (loader.GetValue<String>("$.levels[" + id + "].identifier") == lname)
           break;
       }
       Newtonsoft.Json.Linq.JToken entities = loader.GetValue<Newtonsoft.Json.Linq.JToken>("$.levels[" + id + "].layerInstances[0].entityInstances");
       if (LAGD.Player == null) LAGD.Player = new PlayerWorld(1, 1);
-      for (Int32 i = 0, _to__N = Enumerable.Count<Newtonsoft.Json.Linq.JToken>(entities) - 1; i <= _to__N; i++)
+      for (Int32 i = 0; i < entities.Count(); i++)
       {
         Int32 x = (Int32)entities[i]["__grid"][0];
         Int32 y = (Int32)entities[i]["__grid"][1];
@@ -184,10 +161,7 @@ namespace LAEngine
     }
     public static void DrawRulesMenu()
     {
-      LAButton b_prev = default;
-      LAButton b_back = default;
-      LAButton b_next = default;
-      RulesMenuButtons buttons = new RulesMenuButtons(b_prev, b_next, b_back);
+      RulesMenuButtons buttons = new RulesMenuButtons(null, null, null);
       buttons.b_prev = new LAButton(309, 598, "rect_menu_rules_wide.png", "rect_menu_rules_wide_click.png");
       buttons.b_prev.Text = "ПРЕДЫДУЩИЙ";
       buttons.b_back = new LAButton(581, 598, "rect_menu_rules_short.png", "rect_menu_rules_short_click.png");

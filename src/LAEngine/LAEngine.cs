@@ -54,7 +54,7 @@ namespace LAEngine
             {
                 PABCSystem.PABCSystem.Writeln("Такого ключа не существует!");
             }
-            else result = ((JToken)val).ToObject<TL>();
+            else result = val.ToObject<TL>();
             
             return result;
         }
@@ -75,7 +75,7 @@ namespace LAEngine
             }
             else 
             {
-                ((JToken)curVal).Replace(jVal);
+                curVal.Replace(jVal);
             }
         }
         
@@ -83,7 +83,7 @@ namespace LAEngine
         {
             // Overwrites the file it was loaded from with the whole document, as indented JSON in
             // UTF-8, including every SetValue change since loading.
-            PABCSystem.PABCSystem.WriteAllText(path, ((JToken)jObj).ToString(), Encoding.UTF8);
+            PABCSystem.PABCSystem.WriteAllText(path, jObj.ToString(), Encoding.UTF8);
         }
         
         protected internal LALoader()
@@ -139,9 +139,8 @@ namespace LAEngine
         /// </summary>
         internal void Clicked(double x,  double y,  int mousebutton)
         {
-            bool handle = true;
             if (pic == null || !isActive) return;
-            if (mousebutton != 1 && handle && isClicked) return;
+            if (mousebutton != 1 && isClicked) return;
             if (LAEngine.PtInside(x, y, pic))
             {
                 isClicked = true;
@@ -159,14 +158,13 @@ namespace LAEngine
         /// </summary>
         internal void Process(double x,  double y,  int mousebutton)
         {
-            bool handle = true;
             if (pic == null || !isActive) return;
             
             LAEngine.ChangePicture(ref pic, idlePic);
             ApplyText();
             // A release with any other code returns here and keeps a recorded press in place.
             if (mousebutton != 0) return;
-            if (clickHandler != null && handle && LAEngine.PtInside(x, y, pic) && isClicked) clickHandler();
+            if (clickHandler != null && LAEngine.PtInside(x, y, pic) && isClicked) clickHandler();
             isClicked = false;
         }
         

@@ -40,7 +40,7 @@ namespace LAEngine
         {
             for (int i = 0; i < 16; i++)
             {
-                if (left.NullBasedArray[i].Clone() != right.NullBasedArray[i].Clone())
+                if (left.NullBasedArray[i] != right.NullBasedArray[i])
                     return false;
             }
             return true;
@@ -50,7 +50,7 @@ namespace LAEngine
         {
             for (int i = 0; i < 16; i++)
             {
-                if (left.NullBasedArray[i].Clone() != right.NullBasedArray[i].Clone())
+                if (left.NullBasedArray[i] != right.NullBasedArray[i])
                     return true;
             }
             return false;

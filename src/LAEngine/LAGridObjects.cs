@@ -382,18 +382,18 @@ namespace LAEngine
                 EndBattle("Win");
                 return;
             }
-            List<IBattleEntity> ActionCount = new List<IBattleEntity>();
+            List<IBattleEntity> ActionList = new List<IBattleEntity>();
             foreach (IEnemy enemy in EnemyList)
             {
                 if (enemy.AddAction())
-                    ActionCount.Add(enemy);
+                    ActionList.Add(enemy);
             }
             if (PlayerBattle.AddAction())
-                ActionCount.Add(PlayerBattle);
-            if (ActionCount.Count > 0)
+                ActionList.Add(PlayerBattle);
+            if (ActionList.Count > 0)
             {
                 Stoptimer = true;             
-                ProcessAttack(ActionCount);            
+                ProcessAttack(ActionList);            
             }
            
 
@@ -438,10 +438,7 @@ namespace LAEngine
 
         internal WPFObjects.PictureWPF GetCircle()
     {
-        WPFObjects.PictureWPF CirclePic1 = null;
-        if (CirclePic != null)
-            CirclePic1 = CirclePic;
-        return CirclePic1;
+        return CirclePic;
     }
 
 
@@ -532,7 +529,6 @@ public class SkeletonEnemy : Enemy
     {
         public SkeletonEnemy(int x, int y) : base(x, y)
         {
-            SkeletonEnemy par = this;
             this.name = "СКЕЛЕТОН";
             this.hp = 9;
             this.attackDmg = 5;
@@ -550,7 +546,7 @@ public class SkeletonEnemy : Enemy
                 LAEngine.LoadSprites("enemy\\Skeleton\\death", 5),
                 160, false, null);
             Sprite.PlayAnim("Idle");
-            par.CreateCircleShadowPics(40);
+            CreateCircleShadowPics(40);
         }
 
     protected internal SkeletonEnemy()
@@ -568,7 +564,6 @@ public class TreeEnemy : Enemy
     {
         public TreeEnemy(int x, int y) : base(x, y)
         {
-            TreeEnemy par = this;
             this.name = "ДРЕВО";
             this.hp = 15;
             this.attackDmg = 4;
@@ -586,7 +581,7 @@ public class TreeEnemy : Enemy
                 LAEngine.LoadSprites("enemy\\Sprout\\death", 8),
                 160, false, null);
             Sprite.PlayAnim("Idle");
-            par.CreateCircleShadowPics(45);
+            CreateCircleShadowPics(45);
         }
 
         protected internal TreeEnemy()
@@ -602,7 +597,6 @@ public class TreeEnemy : Enemy
     {
     public GolemEnemy(int x, int y) : base(x, y)
         {
-            GolemEnemy par = this;
             this.name = "ГОЛЕМ <БОСС>";
             this.hp = 30;
             this.attackDmg = 10;
@@ -620,7 +614,7 @@ public class TreeEnemy : Enemy
                 LAEngine.LoadSprites("enemy\\Golem\\death", 10),
                 160, false, null);
             Sprite.PlayAnim("Idle");
-            par.CreateCircleShadowPics(45);
+            CreateCircleShadowPics(45);
         }
 
         protected internal GolemEnemy()
@@ -759,7 +753,6 @@ public class TreeEnemy : Enemy
 
         public bool NextMessage()
         {
-            DialogHandler par = this;
             if (!isDialogue)
                 return false;
             if (messageTimer.Enabled)
@@ -772,7 +765,7 @@ public class TreeEnemy : Enemy
                 messageNum++;
                 if (messageNum == messages.Length)
                 {                   
-                    par.EndDialogue();
+                    EndDialogue();
                 }
                 else
                 {

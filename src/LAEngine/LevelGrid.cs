@@ -9,9 +9,6 @@ namespace LAEngine
     public levelGridRecord[] NullBasedArray;
     public Int32 Length => this.NullBasedArray.Length;
     public levelGridRecord this[Int32 index] => this.NullBasedArray[index];
-    private void oe()
-    {
-    }
     public LevelGrid()
     {
       this.NullBasedArray = new levelGridRecord[27];
@@ -28,14 +25,14 @@ namespace LAEngine
     }
     internal ref levelGridRecord get_val(Int32 param)
     {
-      return ref this.NullBasedArray[param-0];
+      return ref this.NullBasedArray[param];
     }
     internal void set_val(Int32 left, levelGridRecord right)
     {
-      this.NullBasedArray[left-0] = right;
+      this.NullBasedArray[left] = right;
     }
-    System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => (((System.Collections.IEnumerable)(this.NullBasedArray)).GetEnumerator());
-    public System.Collections.Generic.IEnumerator<levelGridRecord> GetEnumerator() => ((( (System.Collections.Generic.IEnumerable<levelGridRecord>)(this.NullBasedArray))).GetEnumerator());
+    System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => this.NullBasedArray.GetEnumerator();
+    public System.Collections.Generic.IEnumerator<levelGridRecord> GetEnumerator() => ((System.Collections.Generic.IEnumerable<levelGridRecord>)this.NullBasedArray).GetEnumerator();
     public static Boolean operator ==(LevelGrid a, LevelGrid b)
     {
       if (Object.ReferenceEquals(a, b)) return true;

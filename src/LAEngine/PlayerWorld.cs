@@ -177,10 +177,9 @@ namespace LAEngine
 			// Create use rect
 			useRect = new PictureWPF(x * 48 + 12,y * 48,"img\\ui\\rect_small.png");
 			 useRect = LAEngine.ApplyFontSettings(useRect) as PictureWPF;
-			 var s = Tuple.Create(18,'E',false);
-			useRect.FontSize = s.Item1;
-			useRect.Text = $"{s.Item2}";
-			useRect.Visible = s.Item3;
+			useRect.FontSize = 18;
+			useRect.Text = "E";
+			useRect.Visible = false;
 			
 			sprite = new LSprite(x,y,"idledown",LAEngine.LoadSprite("player/down2"),160,false);
 			sprite.AddAnim("rotateleft",LAEngine.LoadSprite("player/left4"),100,false);
@@ -222,9 +221,8 @@ namespace LAEngine
 		/// <param name="y"></param>
 		public void SetPos(int x, int y)
 		{
-			var t = Tuple.Create(x,y);
-			position.X = t.Item1;
-			position.Y = t.Item2;
+			position.X = x;
+			position.Y = y;
 			point.AnimMoveTo(x * 48,y * 48,0);
 			sprite.PlayAnim("idledown");
 			OnMoveEvent?.Invoke();

@@ -22,9 +22,8 @@ namespace LAEngine
 		
 		public void ShowLoadingMessage()
 		{
-			var s = Tuple.Create(true, "Загрузка уровня...");
-			Transition.pic.Visible = s.Item1;
-			Transition.pic.Text = s.Item2;
+			Transition.pic.Visible = true;
+			Transition.pic.Text = "Загрузка уровня...";
 		}
 		
 		public void HideTransition()
@@ -34,9 +33,8 @@ namespace LAEngine
 		
 		public void ShowMessage()
 		{
-			var s = Tuple.Create(true, message);
-			Transition.pic.Visible = s.Item1;
-			Transition.pic.Text = s.Item2;
+			Transition.pic.Visible = true;
+			Transition.pic.Text = message;
 		}
 	}
 	

@@ -276,7 +276,7 @@ namespace WPFObjects
         {
             // WPFObjects.ColorBrush turns the colour into a brush, the same conversion used for
             // fill and stroke.
-            Target.t.Foreground = (Brush)WPFObjects.ColorBrush(value);
+            Target.t.Foreground = WPFObjects.ColorBrush(value);
         }
         
         protected internal ForegroundSetter()
@@ -367,7 +367,7 @@ namespace WPFObjects
         
         public void ApplyStroke()
         {
-            Target.Element().Stroke = (Brush)WPFObjects.ColorBrush(value);
+            Target.Element().Stroke = WPFObjects.ColorBrush(value);
         }
         
         protected internal StrokeSetter()
@@ -400,7 +400,7 @@ namespace WPFObjects
         
         internal void ApplyFill(Color value)
         {
-            Element().Fill = (Brush)WPFObjects.ColorBrush(value);
+            Element().Fill = WPFObjects.ColorBrush(value);
         }
         
         internal void SetFillColor(Color value)
@@ -425,9 +425,9 @@ namespace WPFObjects
         {
             // Setter pattern: value and Target are set first, then ApplyStroke is passed to Invoke
             // as an Action.
-            StrokeSetter u = new StrokeSetter(value);
-            u.Target = this;
-            GraphWPFBase.GraphWPFBase.Invoke(new Action(u.ApplyStroke));
+            StrokeSetter setter = new StrokeSetter(value);
+            setter.Target = this;
+            GraphWPFBase.GraphWPFBase.Invoke(new Action(setter.ApplyStroke));
         }
         
         /// <summary>
@@ -437,7 +437,7 @@ namespace WPFObjects
         internal void ApplyStrokeThickness(double value)
         {
             Element().StrokeThickness = value;
-            if (Element().Stroke == null) Element().Stroke = (Brush)WPFObjects.ColorBrush(Colors.Black);
+            if (Element().Stroke == null) Element().Stroke = WPFObjects.ColorBrush(Colors.Black);
         }
         
         internal void SetBorderWidth(double value)
@@ -608,7 +608,7 @@ namespace WPFObjects
         internal void Rest(double x, double y, double w, double h, BitmapImage b)
         {
             var o = new Image();
-            o.Source = (ImageSource)b;
+            o.Source = b;
             o.Width = w;
             o.Height = h;
             InitOb(x, y, w, h, o, true, false);
@@ -673,7 +673,7 @@ namespace WPFObjects
         {
             BitmapImage b = CreateBitmapImage(fname);
             var o = new Image();
-            o.Source = (ImageSource)b;
+            o.Source = b;
             o.Width = b.PixelWidth;
             o.Height = b.PixelHeight;
             InitOb(x, y, b.PixelWidth, b.PixelHeight, o, true, true);
