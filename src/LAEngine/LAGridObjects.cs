@@ -271,12 +271,6 @@ namespace LAEngine
         }
 
 
-        public static WPFObjects.PictureWPF PBattleEnemyPanel
-        {
-            get { return BattleEnemyPanel; }
-            set { BattleEnemyPanel = value; }
-        }
-
         public static bool PlayerStep
         {
             get { return isPlayerTurn; }
@@ -301,28 +295,10 @@ namespace LAEngine
             set { b_run = value; }
         }
 
-        public static Timers.Timer ProcessTimerAlias
-        {
-            get { return ProcessTimer; }
-            set { ProcessTimer = value; }
-        }
-
         public static bool StopTimer
         {
             get { return Stoptimer; }
             set { Stoptimer = value; }
-        }
-
-        public static LAButton AttackButtonAlias
-        {
-            get { return b_attack; }
-            set { b_attack = value; }
-        }
-
-        public static LAButton RunButtonAlias
-        {
-            get { return b_run; }
-            set { b_run = value; }
         }
 
         public static WPFObjects.PictureWPF TurnRectPanel
